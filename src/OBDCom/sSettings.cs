@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+
+namespace OBDCom
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    internal class sSettings
+    {
+    }
+}
