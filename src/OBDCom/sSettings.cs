@@ -1,11 +1,27 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace OBDCom
 {
     /// <summary>
-    /// Holds no members.
+    /// The ids of the device settings, as the first byte of each entry.
     /// </summary>
-    internal class sSettings
+    public enum eSetting
     {
+        S_WORKING_MODE = 0x04,
+        S_LANGUAGE_ID = 0x05,
+        S_MEAS_STANDARD = 0x07,
+    }
+
+    /// <summary>
+    /// One device setting: the raw bytes it was built from and its id.
+    /// </summary>
+    public abstract class sSetting
+    {
+        public List<byte> rawBytes { get; } = new List<byte>();
+
+        public eSetting setting { get; set; }
+
+        public abstract string ToLongString();
     }
 }
