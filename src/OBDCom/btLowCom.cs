@@ -11,7 +11,7 @@ namespace OBDCom
     /// <summary>
     /// Serial link to a Bluetooth device over its serial port profile.
     /// </summary>
-    internal class btLowCom
+    internal class btLowCom : ILowCom
     {
         private readonly string m_address;
         private BluetoothClient m_client;
