@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Utils;
 
 namespace OBFCMReporter
 {
@@ -40,7 +41,7 @@ namespace OBFCMReporter
 		public bool EncryptedCommunication { get {
 				// bool.Parse accepts only "True" or "False" in any case, so any other stored text
 				// throws here.
-				return bool.Parse(Settings.Rows[0]["CommunicationEncryption"].ToString());
+				return bool.Parse(Settings.Rows[0][StringTable.Get(68)].ToString());
 			} }
 		public string ConnectionType { get {
 				return Settings.Rows[0][StringTable.Get(118)].ToString();
@@ -268,7 +269,7 @@ namespace OBFCMReporter
 				row[StringTable.Get(616)] = oBFCMEventArgs.Data.TotalDistanceTravelled.ToString();
 				row[StringTable.Get(664)] = oBFCMEventArgs.Data.TotalFuelConsumed.ToString();
 				row[StringTable.Get(702)] = oBFCMEventArgs.Data.TotalFuelConsumedInChargeDepletingOperation.ToString();
-				row[StringTable.Get(792)] = oBFCMEventArgs.Data.TotalDistanceTravelledInChargeDepletingOperationWithEngineOff.ToString();
+				row[StringTable.Get(792)] = oBFCMEventArgs.Data.TotalFuelConsumedInDriverSelectableChargeIncreasingOperation.ToString();
 				row[StringTable.Get(916)] = oBFCMEventArgs.Data.TotalDistanceTravelledInChargeDepletingOperationWithEngineOff.ToString();
 				row[StringTable.Get(1042)] = oBFCMEventArgs.Data.TotalDistanceTravelledInChargeDepletingOperationWithEngineOn.ToString();
 				row[StringTable.Get(1166)] = oBFCMEventArgs.Data.TotalDistanceTravelledInDriverSelectableChargeIncreasingOperation.ToString();

@@ -99,7 +99,7 @@ namespace OBFCMReporter
 
                 //Handling of the Settings Database
                 m_dbHandler = new DBHandler();
-                if (m_dbHandler.checkAndLoadData(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\GardeVanFCM\\Server.txt"))
+                if (m_dbHandler.checkAndLoadData(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/GardeVanFCM/Server.txt"))
                 {
                     ReportStatus(LanguageHandling.GetLocalization("Database loaded"));
 
@@ -135,7 +135,7 @@ namespace OBFCMReporter
 
                     m_dbHandler.CreateDatabase();
                     LoadJWT(lstdata);
-                    m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\GardeVanFCM\\Server.txt");
+                    m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/GardeVanFCM/Server.txt");
 
                     ReportStatus(LanguageHandling.GetLocalization("There is no Local cache"));
                 }
@@ -303,14 +303,11 @@ namespace OBFCMReporter
             string token = "";
             try
             {
-                var jwk = new Jwk(m_dbHandler.GetSetting("kty").ToString(),
-                m_dbHandler.GetSetting("typ").ToString(),
-                m_dbHandler.GetSetting("kid").ToString(),
-                m_dbHandler.GetSetting("alg").ToString(),
+                var jwk = new Jwk(m_dbHandler.GetSetting("e").ToString(),
                 m_dbHandler.GetSetting("n").ToString(),
-                m_dbHandler.GetSetting("e").ToString(),
+                null, null,
                 m_dbHandler.GetSetting("d").ToString(),
-                m_dbHandler.GetSetting("use").ToString());
+                null, null, null);
 
                 var payload = pl.Payload.GetPayloadAsDictionary();
 
@@ -614,7 +611,7 @@ namespace OBFCMReporter
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)      
         {
-            m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\GardeVanFCM\\Server.txt");
+            m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/GardeVanFCM/Server.txt");
         }
 
 
@@ -738,7 +735,7 @@ namespace OBFCMReporter
                 {
                     await SendReportAsync(id);
                 }
-                m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\GardeVanFCM\\Server.txt");
+                m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/GardeVanFCM/Server.txt");
 
             }
             catch (Exception ex)
@@ -805,8 +802,8 @@ namespace OBFCMReporter
                 tssOBDPlusAddress.Text = deviceaddress;
                 tssOBDPlusAddress.BackColor = Color.White;
 
-                m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\GardeVanFCM\\Server.txt");
-                ConnectedDevice = GetDevice(deviceaddress, connectiontype, bool.Parse(m_dbHandler.GetSetting("EncryptedCommunication").ToString()));
+                m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/GardeVanFCM/Server.txt");
+                ConnectedDevice = GetDevice(deviceaddress, connectiontype, m_dbHandler.EncryptedCommunication);
                 ConnectedDevice.DeviceConnectionChange += OBDPlus_DeviceConnected;
                 ConnectedDevice.ListenerActive = false;
                 ConnectedDevice.StartAutoConnect();

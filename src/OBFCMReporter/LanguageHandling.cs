@@ -47,7 +47,7 @@ namespace OBFCMReporter
             // The path is relative, so it is resolved against the current working directory, not
             // the executable's folder. Files are taken in the order Directory.GetFiles returns
             // them.
-            foreach (string file in Directory.GetFiles("Localisation\\", "*.localization.xml"))
+            foreach (string file in Directory.GetFiles("Localisation/", "*.localization.xml"))
             {
                 doc.Load(file);
                 XmlNodeList languages = doc.SelectNodes("/Localization/Information");
@@ -136,7 +136,7 @@ namespace OBFCMReporter
         {
             foreach (XmlNode currentNode in m_nodeList)
             {
-                AddNode(currentNode.Attributes["name"].Value, "Localisation\\" + currentNode.Attributes["File"].Value, item);
+                AddNode(currentNode.Attributes["name"].Value, "Localisation/" + currentNode.Attributes["File"].Value, item);
             }
         }
 
@@ -211,7 +211,7 @@ namespace OBFCMReporter
                     // The key is added to memory first, so later lookups of the same item find it
                     // and do not append the file again.
                     _localizations[_currentLocalization].Add(item, item);
-                    AddNode(_currentLocalization, "Localisation\\" + _currentLocalization + ".localization.xml", item);
+                    AddNode(_currentLocalization, "Localisation/" + _currentLocalization + ".localization.xml", item);
                 }
             }
             catch (Exception e)
