@@ -90,6 +90,15 @@ namespace OBFCMReporter
 
 
         #region GUI_Handling
+        private bool loaded;
+        // Mono raises Load again when ShowInTaskbar changes; Windows raises it once.
+        protected override void OnLoad(EventArgs e)
+        {
+            if (loaded) return;
+            loaded = true;
+            base.OnLoad(e);
+        }
+
         private void Form1_Load(object sender, EventArgs e)
         {
 
@@ -153,16 +162,16 @@ namespace OBFCMReporter
                 List<OBDDevice> obds = new List<OBDDevice>();
                 SetDataSource(obds);
 
-                if(Properties.Settings.Default.StartMinimized)
-                {
-                    WindowState = FormWindowState.Minimized;
-                    startMinimizedToolStripMenuItem.Checked = true;
-                }
-
                 if(Properties.Settings.Default.MinimizeToTray)
                 {
                     minimizeToTrayToolStripMenuItem.Checked = true;
                     this.ShowInTaskbar = false;
+                }
+
+                if(Properties.Settings.Default.StartMinimized)
+                {
+                    WindowState = FormWindowState.Minimized;
+                    startMinimizedToolStripMenuItem.Checked = true;
                 }
 
                 chkSendAutomatically.Checked = Properties.Settings.Default.SendAutomatically;
