@@ -18,6 +18,7 @@ namespace OBDCom
         private const byte FrameStart = 0x02;
         private const byte Ack = 0x06;
         private const byte Nack = 0x15;
+        private const string NoObdCommands = "The OBD+ sends reports and takes no OBD commands.";
         private readonly ILowCom m_lowCom;
         private readonly BackgroundWorker bkgConnect;
 
@@ -80,17 +81,17 @@ namespace OBDCom
 
         public override string WriteRead(string modePid, int timeToWait)
         {
-            throw new NotSupportedException("The OBD+ sends reports and takes no OBD commands.");
+            throw new NotSupportedException(NoObdCommands);
         }
 
         public override eProtocols GetProtocol()
         {
-            throw new NotSupportedException("The OBD+ sends reports and takes no OBD commands.");
+            throw new NotSupportedException(NoObdCommands);
         }
 
         public override bool ConnectToOBD()
         {
-            throw new NotSupportedException("The OBD+ sends reports and takes no OBD commands.");
+            throw new NotSupportedException(NoObdCommands);
         }
 
         public override bool StartAutoConnect()
