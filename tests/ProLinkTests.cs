@@ -32,16 +32,19 @@ namespace Tests
                 Assert.Equal("ATDP\r", device.Receive());
                 Assert.True(proLink.ConnectedToOBD);
 
+                device.Send("?\r>");
+                Assert.False(proLink.ConnectToOBD());
+
                 device.Send("AUTO,SP0\r>");
                 Assert.False(proLink.ConnectToOBD());
 
                 // Nothing arrives: the read ends at the wait instead of spinning.
                 Assert.Equal("", proLink.WriteRead("0100\r", 300));
                 Assert.True(proLink.ConnectedToDevice);
+                Assert.EndsWith("0100\r", device.Receive());
 
                 proLink.StopAutoConnect();
                 device.Link.Close();
-                proLink.WriteRead("0100\r", 1000);
                 proLink.WriteRead("0100\r", 1000);
                 Assert.True(events.TryTake(out status, 5000));
                 Assert.Equal(OBDDevice.eDeviceStatus.Disconnected, status);

@@ -96,7 +96,7 @@ namespace Tests
             Assert.Equal(Readiness.ReadinessData.eReadinessStatus.NOT_ALLTESTS_COMPLETE, data.ReadinessStatus);
 
             Assert.Equal(Readiness.ReadinessData.eReadinessStatus.ALL_TESTS_COMPLETE, new Readiness.ReadinessData(0x03, 0x01, 0x00).ReadinessStatus);
-            Assert.Equal(Readiness.ReadinessData.eReadinessStatus.NO_SUPPORTED, new Readiness.ReadinessData(0x04, 0x00, 0xFF).ReadinessStatus);
+            Assert.Equal(Readiness.ReadinessData.eReadinessStatus.NO_SUPPORTED, new Readiness.ReadinessData(0x00, 0x00, 0xFF).ReadinessStatus);
         }
     }
 }

@@ -34,10 +34,13 @@ namespace Tests
         {
             Assert.Equal("SIM used: True", new sSimUsed(new byte[] { 0x10, 0x07 }).ToLongString());
             Assert.Equal("Configured: True", new sBtConfig(new byte[] { 0x11, 0xAA }).ToLongString());
-            Assert.Equal(new byte[] { 0x11, 0x01 }, new sBtConfig(new byte[] { 0x11, 0xAA }).ToBytes());
+            Assert.Equal(new byte[] { 0x11, 0xAA }, new sBtConfig(new byte[] { 0x11, 0xAA }).ToBytes());
             Assert.Equal("RPMit enabled: False", new sRPMit(new byte[] { 0x12, 0x01 }).ToLongString());
+            Assert.Equal(new byte[] { 0x12, 0x55 }, new sRPMit(new byte[] { 0x12, 0x55 }).ToBytes());
             Assert.Equal("Encrypted com: True", new sEncryptedCom(new byte[] { 0x13, 0x00 }).ToLongString());
+            Assert.Equal(new byte[] { 0x13, 0x00 }, new sEncryptedCom(new byte[] { 0x13, 0x00 }).ToBytes());
             Assert.Equal("SGA400 simulation: True", new sSGA400(new byte[] { 0x14, 0x02 }).ToLongString());
+            Assert.Equal(new byte[] { 0x14, 0x02 }, new sSGA400(new byte[] { 0x14, 0x02 }).ToBytes());
 
             sDebugFlags debug = new sDebugFlags(new byte[] { 0x15, 0x05 });
             Assert.Equal("Debug: Send every PID\r\nEnabled", debug.ToLongString());

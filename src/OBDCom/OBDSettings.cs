@@ -298,8 +298,7 @@ namespace OBDCom
             if (raw.Length > 1)
             {
                 setting = (eSetting)(raw[0]);
-                // Only 0xAA counts as configured. ToBytes writes 0x01 for true, so a round trip
-                // does not restore the byte that was read.
+                // Only 0xAA counts as configured; ToBytes writes 0xAA for true.
                 configured = raw[1] == 0xAA;
             }
         }
@@ -308,7 +307,7 @@ namespace OBDCom
         {
             List<byte> tmpBytes = new List<byte>();
             tmpBytes.Add((byte)setting);
-            tmpBytes.Add(Convert.ToByte(configured));
+            tmpBytes.Add((byte)(configured ? 0xAA : 0x00));
             return tmpBytes.ToArray();
         }
 
@@ -396,8 +395,7 @@ namespace OBDCom
             if (raw.Length > 1)
             {
                 setting = (eSetting)(raw[0]);
-                // Only 0x55 means on, but ToBytes writes 0x00 or 0x01, so serialising does not
-                // reproduce the value that was read.
+                // Only 0x55 means on; ToBytes writes 0x55 for on.
                 isOn = raw[1] == 0x55;
             }
         }
@@ -406,7 +404,7 @@ namespace OBDCom
         {
             List<byte> tmpBytes = new List<byte>();
             tmpBytes.Add((byte)setting);
-            tmpBytes.Add(Convert.ToByte(isOn));
+            tmpBytes.Add((byte)(isOn ? 0x55 : 0x00));
             return tmpBytes.ToArray();
         }
 
@@ -489,8 +487,7 @@ namespace OBDCom
             if (raw.Length > 1)
             {
                 setting = (eSetting)(raw[0]);
-                // The sense is inverted: 0x00 reads as on. ToBytes writes 1 for on, so the byte
-                // changes meaning on a round trip.
+                // The sense is inverted: 0x00 reads as on, and ToBytes writes 0x00 for on.
                 isOn = raw[1] == 0x00;
             }
         }
@@ -499,7 +496,7 @@ namespace OBDCom
         {
             List<byte> tmpBytes = new List<byte>();
             tmpBytes.Add((byte)setting);
-            tmpBytes.Add(Convert.ToByte(isOn));
+            tmpBytes.Add((byte)(isOn ? 0x00 : 0x01));
             return tmpBytes.ToArray();
         }
 
@@ -532,7 +529,7 @@ namespace OBDCom
             if (raw.Length > 1)
             {
                 setting = (eSetting)(raw[0]);
-                // Only 0x02 means on. ToBytes writes 0x00 or 0x01.
+                // Only 0x02 means on; ToBytes writes 0x02 for on.
                 isOn = raw[1] == 0x02;
             }
         }
@@ -541,7 +538,7 @@ namespace OBDCom
         {
             List<byte> tmpBytes = new List<byte>();
             tmpBytes.Add((byte)setting);
-            tmpBytes.Add(Convert.ToByte(isOn));
+            tmpBytes.Add((byte)(isOn ? 0x02 : 0x00));
             return tmpBytes.ToArray();
         }
 

@@ -350,16 +350,13 @@ namespace OBDCom
                                         i += 2;
                                         TotalFuelConsumedInChargeDepletingOperation = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
                                         i += 4;
-                                        // This sum uses int arithmetic, so a first byte of 0x80 or
-                                        // more overflows to a negative value; the other fields use
-                                        // a double multiplier.
-                                        TotalFuelConsumedInDriverSelectableChargeIncreasingOperation = (double)(InData[i] * 16777216 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
+                                        TotalFuelConsumedInDriverSelectableChargeIncreasingOperation = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
                                         i += 4;
                                         break;
 
                                     case FuelTypes.WWH_OBD_HYBRID_GRID_DATA:
                                         i += 2;
-                                        TotalGridEnergyIntoBattery = (double)(InData[i] * 16777216 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
+                                        TotalGridEnergyIntoBattery = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
                                         i += 4;
                                         break;
                                     // An unknown identifier advances nothing, so the next loop
@@ -431,7 +428,9 @@ namespace OBDCom
                 // Readiness is left out because its default text is only the type name.
                 if ("GetReadiness" != prop.Name)
                 {
-                    result = result + prop.Name + "=" + Convert.ToString(prop.GetValue(this, null)) + "\r\n";
+                    object value = prop.GetValue(this, null);
+                    // Code lists print their codes, not the list's type name.
+                    result = result + prop.Name + "=" + (value is List<string> codes ? string.Join(";", codes) : Convert.ToString(value)) + "\r\n";
                 }
             }
             // Strips the type name that Convert.ToString yields for the lambda integrator object.

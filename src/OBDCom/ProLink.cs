@@ -113,7 +113,7 @@ namespace OBDCom
                     }
                     while (tmpByte != 62);
                 }
-                catch (Exception)
+                catch (TimeoutException)
                 {
                 }
                 result = Encoding.UTF8.GetString(writtenBytes.ToArray());
@@ -124,8 +124,8 @@ namespace OBDCom
             }
             catch (Exception)
             {
-                // A write failure marks the link as lost, restarts auto-connect if enabled and
-                // raises a disconnect event.
+                // A write or read failure marks the link as lost, restarts auto-connect if enabled
+                // and raises a disconnect event.
                 m_obdStatus.Connected = 0;
                 if (AutoConnectDevice && (bkgConnect.IsBusy == false))
                 {
@@ -167,12 +167,11 @@ namespace OBDCom
                     }
                     while ((tmpByte != 62) && (dataLength != -1));
                 }
-                catch (Exception)
+                catch (TimeoutException)
                 {
                     
                 }
                 result = Encoding.UTF8.GetString(writtenBytes.ToArray());
-                m_obdStatus.Connected = 1;
                 // "AUTO,SP0" means no protocol has been found yet, so the OBD link counts as not
                 // connected.
                 if (result.Contains("AUTO,SP0"))
@@ -220,6 +219,8 @@ namespace OBDCom
                 {
                     tmpProtocol = eProtocols.SAE_J1939;
                 }
+                // Only a recognised protocol counts as an OBD connection.
+                m_obdStatus.Connected = (tmpProtocol != eProtocols.Automatic) ? 1 : 0;
 
 
             }

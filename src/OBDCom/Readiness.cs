@@ -76,9 +76,8 @@ namespace OBDCom
             {
                 get
                 {
-                    // Only B bits 0 and 1 count here; a vehicle supporting only comprehensive
-                    // component monitoring (bit 2) is reported as not supported.
-                    if (((B & 3) == 0) && ((C & 255) == 0))
+                    // B bits 0 to 2 and all of C mark the supported tests.
+                    if (((B & 7) == 0) && ((C & 255) == 0))
                         return eReadinessStatus.NO_SUPPORTED;
                     // B & (B >> 4) pairs each supported bit with its ready bit; C & D does the
                     // same for the second group.
