@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using OBDCom;
 using OBFCMReporter;
 using Xunit;
@@ -56,6 +59,14 @@ namespace Tests
             Assert.Equal(text, Form1.Decrypt(cipherText, Form1.GetLosenord()));
             Assert.Equal("", Form1.Decrypt(OBFCMReporter.Properties.Settings.Default.DefaultData, Form1.GetLosenord()));
             Assert.ThrowsAny<Exception>(() => Form1.Decrypt(cipherText, "another passphrase"));
+
+            // Read JWT: a key file's brace line holds no key, and the lines after it are read.
+            Form1 form = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
+            DBHandler db = new DBHandler();
+            db.CreateDatabase();
+            typeof(Form1).GetField("m_dbHandler", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, db);
+            MethodInfo loadJWT = typeof(Form1).GetMethod("LoadJWT", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True((bool)loadJWT.Invoke(form, new object[] { new List<string> { "{", "\"kid\":\"key-1\",", "}" } }));
         }
 
         [Fact]

@@ -279,10 +279,10 @@ namespace OBFCMReporter
 			catch (Exception ex)
 			{
 				Log.Instance.Error(ex.Message, StringTable.Get(1714));
+				// 0 is no report's Id: nothing was stored.
+				return 0;
 			}
 
-			// This value is computed before the row is added, so it is returned even when the add
-			// throws.
 			return max + 1;
 		}
 		public OBFCMData GetOBFCMData(ulong Id)
@@ -299,8 +299,8 @@ namespace OBFCMReporter
 
 					if (ReportId == Id)
 					{
-						// The object is created before the parses, so if a parse throws, the
-						// partly filled object is still returned.
+						// The object is created before the parses; if a parse throws, null is
+						// returned instead.
 						oBFCMData = new OBFCMData();
 						oBFCMData.Header.typ = Settings.Rows[0][StringTable.Get(208)].ToString();
 						oBFCMData.Header.kid = Settings.Rows[0][StringTable.Get(218)].ToString();
@@ -324,6 +324,7 @@ namespace OBFCMReporter
 			catch (Exception ex)
 			{
 				Log.Instance.Error(ex.Message, StringTable.Get(1754));
+				oBFCMData = null;
 			}
 
 			return oBFCMData;

@@ -736,8 +736,8 @@ namespace OBFCMReporter
 
                 SetDtDataSource(m_dbHandler.Reports, dgwReports);//Set DB to Datagridview for report
 
-                //Send Ack to device
-                ((OBDPlus)sender).SendOBFCMAckNack(true);
+                //Send Ack to device, Nack when the report was not stored
+                ((OBDPlus)sender).SendOBFCMAckNack(id != 0);
 
                 //Sending to cloud
                 if (Properties.Settings.Default.SendAutomatically)
@@ -812,6 +812,11 @@ namespace OBFCMReporter
                 tssOBDPlusAddress.BackColor = Color.White;
 
                 m_dbHandler.SaveSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/GardeVanFCM/Server.txt");
+                if (ConnectedDevice != null)
+                {
+                    ConnectedDevice.DeviceConnectionChange -= OBDPlus_DeviceConnected;
+                    ConnectedDevice.StopAutoConnect();
+                }
                 ConnectedDevice = GetDevice(deviceaddress, connectiontype, m_dbHandler.EncryptedCommunication);
                 ConnectedDevice.DeviceConnectionChange += OBDPlus_DeviceConnected;
                 ConnectedDevice.ListenerActive = false;
@@ -837,6 +842,11 @@ namespace OBFCMReporter
                 {
                     string line = l.Replace("\"", "");
                     line = line.TrimEnd(new char[] { ',' });
+                    // A line without a colon, such as a brace, holds no key.
+                    if (line.IndexOf(':') < 0)
+                    {
+                        continue;
+                    }
                     string key = line.Substring(0, line.IndexOf(':'));
 
                     switch (key)
