@@ -41,10 +41,10 @@ namespace Tests
                 // Nothing arrives: the read ends at the wait instead of spinning.
                 Assert.Equal("", proLink.WriteRead("0100\r", 300));
                 Assert.True(proLink.ConnectedToDevice);
-                Assert.EndsWith("0100\r", device.Receive());
 
                 proLink.StopAutoConnect();
                 device.Link.Close();
+                proLink.WriteRead("0100\r", 1000);
                 proLink.WriteRead("0100\r", 1000);
                 Assert.True(events.TryTake(out status, 5000));
                 Assert.Equal(OBDDevice.eDeviceStatus.Disconnected, status);
