@@ -172,11 +172,10 @@ namespace OBDCom
                     
                 }
                 result = Encoding.UTF8.GetString(writtenBytes.ToArray());
-                // "AUTO,SP0" means no protocol has been found yet, so the OBD link counts as not
-                // connected.
+                // "AUTO,SP0" means no protocol has been found yet: the protocol stays Automatic,
+                // so the OBD link counts as not connected.
                 if (result.Contains("AUTO,SP0"))
                 {
-                    m_obdStatus.Connected = 0;
                     tmpProtocol = eProtocols.Automatic;
                 }
                 else if (result.Contains("SP1"))
