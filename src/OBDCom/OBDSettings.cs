@@ -45,9 +45,7 @@ namespace OBDCom
 
         public sWorkingMode(eWorkingMode modeIn)
         {
-            // 0x04 is written as the id byte alongside S_WORKING_MODE. ToBytes uses the setting
-            // field, not this byte.
-            rawBytes.Add(0x04);
+            rawBytes.Add((byte)eSetting.S_WORKING_MODE);
             rawBytes.Add((byte)modeIn);
             setting = eSetting.S_WORKING_MODE;
             mode = modeIn;
@@ -124,8 +122,7 @@ namespace OBDCom
 
         public sLanguageId(eLanguageId idIn)
         {
-            // 0x05 is stored as the raw id byte, and S_LANGUAGE_ID is used for ToBytes.
-            rawBytes.Add(0x05);
+            rawBytes.Add((byte)eSetting.S_LANGUAGE_ID);
             rawBytes.Add((byte)idIn);
             setting = eSetting.S_LANGUAGE_ID;
             id = idIn;
@@ -206,8 +203,7 @@ namespace OBDCom
 
         public sMeasuringUnits(eMeasuringUnits unitIn)
         {
-            // 0x07 is stored raw, and the setting field is S_MEAS_STANDARD.
-            rawBytes.Add(0x07);
+            rawBytes.Add((byte)eSetting.S_MEAS_STANDARD);
             rawBytes.Add((byte)unitIn);
             setting = eSetting.S_MEAS_STANDARD;
             units = unitIn;
