@@ -328,35 +328,35 @@ namespace OBDCom
                                         i += 2;
                                         // Big-endian 32-bit value scaled by 1/10; for example 00
                                         // 00 30 39 is 12345, giving 1234.5.
-                                        TotalDistanceTravelled = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
+                                        TotalDistanceTravelled = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
                                         i += 4;
                                         // Fuel totals use 1/100 scaling, so 00 00 30 39 gives
                                         // 123.45.
-                                        TotalFuelConsumed = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
+                                        TotalFuelConsumed = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
                                         i += 4;
                                         break;
 
                                     case FuelTypes.WWH_OBD_HYBRID_VEHICLE_DISTANCE:
                                         i += 2;
-                                        TotalDistanceTravelledInChargeDepletingOperationWithEngineOff = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
+                                        TotalDistanceTravelledInChargeDepletingOperationWithEngineOff = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
                                         i += 4;
-                                        TotalDistanceTravelledInChargeDepletingOperationWithEngineOn = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
+                                        TotalDistanceTravelledInChargeDepletingOperationWithEngineOn = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
                                         i += 4;
-                                        TotalDistanceTravelledInDriverSelectableChargeIncreasingOperation = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
+                                        TotalDistanceTravelledInDriverSelectableChargeIncreasingOperation = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
                                         i += 4;
                                         break;
 
                                     case FuelTypes.WWH_OBD_HYBRID_VEHICLE_FUEL:
                                         i += 2;
-                                        TotalFuelConsumedInChargeDepletingOperation = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
+                                        TotalFuelConsumedInChargeDepletingOperation = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
                                         i += 4;
-                                        TotalFuelConsumedInDriverSelectableChargeIncreasingOperation = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
+                                        TotalFuelConsumedInDriverSelectableChargeIncreasingOperation = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 100;
                                         i += 4;
                                         break;
 
                                     case FuelTypes.WWH_OBD_HYBRID_GRID_DATA:
                                         i += 2;
-                                        TotalGridEnergyIntoBattery = (double)(InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
+                                        TotalGridEnergyIntoBattery = (InData[i] * 16777216.0 + InData[i + 1] * 65536 + InData[i + 2] * 256 + InData[i + 3]) / 10;
                                         i += 4;
                                         break;
                                     // An unknown identifier advances nothing, so the next loop

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace OBDCom
 {
@@ -101,7 +100,7 @@ namespace OBDCom
             {
                 // Three bits from B followed by eight from C; for example B=0x07, C=0x01 gives
                 // "11100000001".
-                return (Convert.ToString((Byte)(B & (Byte)7), 2).PadLeft(3, '0') + Convert.ToString(C, 2).PadLeft(8, '0'));
+                return (Convert.ToString(B & 7, 2).PadLeft(3, '0') + Convert.ToString(C, 2).PadLeft(8, '0'));
             }
 
             /// <summary>
@@ -110,7 +109,7 @@ namespace OBDCom
             public string ReadyToBinaryString()
             {
                 // Uses B's high nibble, so B=0x10, D=0 gives "00100000000".
-                return (Convert.ToString((Byte)((B >> 4) & (Byte)7), 2).PadLeft(3, '0') + Convert.ToString(D, 2).PadLeft(8, '0'));
+                return (Convert.ToString((B >> 4) & 7, 2).PadLeft(3, '0') + Convert.ToString(D, 2).PadLeft(8, '0'));
             }
         }
 
