@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using InTheHand.Net;
 using InTheHand.Net.Bluetooth;
@@ -72,10 +71,8 @@ namespace OBDCom
 
         public override bool Pair()
         {
-            bool result = false;
             // Addresses are stored as hex text; parsing fails for anything else.
-            result = BluetoothSecurity.PairRequest(new BluetoothAddress(long.Parse(DeviceAddress, NumberStyles.AllowHexSpecifier)), "1234");
-            return result;
+            return BluetoothSecurity.PairRequest(new BluetoothAddress(long.Parse(DeviceAddress, NumberStyles.AllowHexSpecifier)), "1234");
         }
 
         public override bool Forget()
@@ -88,15 +85,15 @@ namespace OBDCom
             Byte tmpByte = 0;
             String result = "";
             int BytesRead = 0;
-            Byte[] m_tmpByteArray;
-            List<Byte> writtenBytes;
+            Byte[] command;
+            List<Byte> receivedBytes;
             int iWaitTime = timeToWait;
 
-            m_tmpByteArray = Encoding.UTF8.GetBytes(modePid);
+            command = Encoding.UTF8.GetBytes(modePid);
             try
             {
-                m_lowCom.Write(m_tmpByteArray, m_tmpByteArray.ToArray().Length);
-                writtenBytes = new List<byte>();
+                m_lowCom.Write(command, command.Length);
+                receivedBytes = new List<byte>();
                 try
                 {
                     // Reads until the '>' prompt (62); once the first byte arrives the wait drops
@@ -107,7 +104,7 @@ namespace OBDCom
                         m_lowCom.ReadByte(ref tmpByte, ref BytesRead, iWaitTime);
                         if (BytesRead > 0)
                         {
-                            writtenBytes.Add(tmpByte);
+                            receivedBytes.Add(tmpByte);
                             iWaitTime = 50;
                         }
                     }
@@ -116,7 +113,7 @@ namespace OBDCom
                 catch (TimeoutException)
                 {
                 }
-                result = Encoding.UTF8.GetString(writtenBytes.ToArray());
+                result = Encoding.UTF8.GetString(receivedBytes.ToArray());
                 // Line breaks and spaces are stripped so callers parse a compact reply.
                 result = result.Replace("\n", "");
                 result = result.Replace("\r", "");
@@ -142,17 +139,17 @@ namespace OBDCom
             Byte tmpByte = 0;
             string result = "";
             int BytesRead = 0;
-            Byte[] m_tmpByteArray;
-            List<Byte> writtenBytes;
+            Byte[] command;
+            List<Byte> receivedBytes;
             eProtocols tmpProtocol = eProtocols.Automatic;
             int dataLength = 0;
 
 
-            m_tmpByteArray = Encoding.UTF8.GetBytes("ATDP\r");
+            command = Encoding.UTF8.GetBytes("ATDP\r");
             try
             {
-                m_lowCom.Write(m_tmpByteArray, m_tmpByteArray.ToArray().Length);
-                writtenBytes = new List<byte>();
+                m_lowCom.Write(command, command.Length);
+                receivedBytes = new List<byte>();
                 try
                 {
                     do
@@ -162,7 +159,7 @@ namespace OBDCom
                         dataLength = m_lowCom.ReadByte(ref tmpByte, ref BytesRead, 2000);
                         if (BytesRead > 0)
                         {
-                            writtenBytes.Add(tmpByte);
+                            receivedBytes.Add(tmpByte);
                         }
                     }
                     while ((tmpByte != 62) && (dataLength != -1));
@@ -171,7 +168,7 @@ namespace OBDCom
                 {
                     
                 }
-                result = Encoding.UTF8.GetString(writtenBytes.ToArray());
+                result = Encoding.UTF8.GetString(receivedBytes.ToArray());
                 // "AUTO,SP0" means no protocol has been found yet: the protocol stays Automatic,
                 // so the OBD link counts as not connected.
                 if (result.Contains("AUTO,SP0"))
