@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using FTD2XX_NET;
-using System.Runtime.CompilerServices;
 
 namespace OBDCom
 {

@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using System.Diagnostics;
 using InTheHand.Net.Bluetooth;
 using System.Data;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.IO;
 using NLog;
