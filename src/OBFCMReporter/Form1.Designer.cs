@@ -243,14 +243,14 @@ namespace OBFCMReporter
             this.tsmShowForm.Name = "tsmShowForm";
             this.tsmShowForm.Size = new System.Drawing.Size(134, 22);
             this.tsmShowForm.Text = "Show";
-            this.tsmShowForm.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.tsmShowForm.Click += new System.EventHandler(this.tsmShowForm_Click);
             // 
             // tsmReadData
             // 
             this.tsmReadData.Name = "tsmReadData";
             this.tsmReadData.Size = new System.Drawing.Size(134, 22);
             this.tsmReadData.Text = "Read data";
-            this.tsmReadData.Click += new System.EventHandler(this.readFileToolStripMenuItem_Click);
+            this.tsmReadData.Click += new System.EventHandler(this.tsmReadData_Click);
             // 
             // tabControl1
             // 
@@ -450,7 +450,7 @@ namespace OBFCMReporter
             this.tssCompanyLogo.Text = "Logo";
             this.tssCompanyLogo.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.tssCompanyLogo.Click += new System.EventHandler(this.tssCompanyLogo_Click);
-            this.tssCompanyLogo.DoubleClick += new System.EventHandler(this.toolStripStatusLabel1_DoubleClick);
+            this.tssCompanyLogo.DoubleClick += new System.EventHandler(this.tssCompanyLogo_DoubleClick);
             // 
             // Form1
             // 

@@ -30,7 +30,7 @@ namespace OBFCMReporter
         private Timer dbCleanerTimer;
         private delegate void ReportStatusCallback(string output);
         private delegate void DeviceAddressCallback(string address);
-        private delegate void SetCloudStatusCallback(eCloudStatus sattus);
+        private delegate void SetCloudStatusCallback(eCloudStatus status);
         private delegate void ChangeBackGroundColor(ToolStripStatusLabel tsl, System.Drawing.Color clr);
 
         enum eCloudStatus
@@ -538,10 +538,10 @@ namespace OBFCMReporter
                 //Make sure we have something to send
                 if (dgwReports.SelectedRows.Count == 1)
                 {
-                    DataGridViewRow dd = dgwReports.SelectedRows[0];
-                    if (!bool.Parse(dd.Cells["Sent"].Value.ToString()))
+                    DataGridViewRow selectedRow = dgwReports.SelectedRows[0];
+                    if (!bool.Parse(selectedRow.Cells["Sent"].Value.ToString()))
                     {
-                        await SendReportAsync((ulong)dd.Cells["Id"].Value);
+                        await SendReportAsync((ulong)selectedRow.Cells["Id"].Value);
                     }
                     else
                     {
@@ -594,19 +594,19 @@ namespace OBFCMReporter
         /// </summary>
         private OBDDevice GetDevice(string deviceaddress, string connectiontype, bool encryptedcom)
         {
-            OBDDevice.eConnectionTypes as_ConnectionType = OBDDevice.eConnectionTypes.FTDI;
+            OBDDevice.eConnectionTypes eType = OBDDevice.eConnectionTypes.FTDI;
             try
             {
                 switch (connectiontype)
                 {
                     case "BT":
-                        as_ConnectionType = OBDDevice.eConnectionTypes.BT;
+                        eType = OBDDevice.eConnectionTypes.BT;
                         break;
                     case "FTDI":
-                        as_ConnectionType = OBDDevice.eConnectionTypes.FTDI;
+                        eType = OBDDevice.eConnectionTypes.FTDI;
                         break;
                     default:
-                        as_ConnectionType = OBDDevice.eConnectionTypes.FTDI;
+                        eType = OBDDevice.eConnectionTypes.FTDI;
                         break;
                 }
             }
@@ -614,7 +614,7 @@ namespace OBFCMReporter
             {
                 Log.Instance.Error(ex.Message, "Form1");
             }
-            return new OBDPlus(deviceaddress, as_ConnectionType, encryptedcom);
+            return new OBDPlus(deviceaddress, eType, encryptedcom);
         }
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)      
@@ -701,13 +701,13 @@ namespace OBFCMReporter
             }
         }
 
-        private void SetBackGroudColorOnStatusLabel(ToolStripStatusLabel tsl, Color clr)
+        private void SetBackGroundColorOnStatusLabel(ToolStripStatusLabel tsl, Color clr)
         {
             try
             {
                 if (txtOutput.InvokeRequired)
                 {
-                    ChangeBackGroundColor d = new ChangeBackGroundColor(SetBackGroudColorOnStatusLabel);
+                    ChangeBackGroundColor d = new ChangeBackGroundColor(SetBackGroundColorOnStatusLabel);
                     Invoke(d, new object[] { tsl, clr });
                 }
                 else
@@ -777,13 +777,13 @@ namespace OBFCMReporter
                     ReportStatus(LanguageHandling.GetLocalization("OBD+ is connected"));
 
 
-                    SetBackGroudColorOnStatusLabel(tssBluetooth, Color.Lime);
+                    SetBackGroundColorOnStatusLabel(tssBluetooth, Color.Lime);
                     SetAddress(e.Device.DeviceAddress);
 
                 }
                 else
                 {
-                    SetBackGroudColorOnStatusLabel(tssBluetooth, Color.Red);
+                    SetBackGroundColorOnStatusLabel(tssBluetooth, Color.Red);
                     ReportStatus(LanguageHandling.GetLocalization("OBD+ is dissconnected for some reason"));
                 }
             }
@@ -850,17 +850,17 @@ namespace OBFCMReporter
 
                     switch (key)
                     {
-                        case var value when value == "kty":
-                        case var value2 when value2 == "typ":
-                        case var value3 when value3 == "kid":
-                        case var value4 when value4 == "alg":
-                        case var value5 when value5 == "n":
-                        case var value6 when value6 == "e":
-                        case var value7 when value7 == "d":
-                        case var value8 when value8 == "use":
-                        case var value10 when value10 == "MegaHertz":
-                        case var value11 when value11 == "SerialNumber":
-                        case var value12 when value12 == "Compression":
+                        case "kty":
+                        case "typ":
+                        case "kid":
+                        case "alg":
+                        case "n":
+                        case "e":
+                        case "d":
+                        case "use":
+                        case "MegaHertz":
+                        case "SerialNumber":
+                        case "Compression":
                             m_dbHandler.setSetting(key, line.Substring(line.IndexOf(":") + 1));
                             break;
                         default:
@@ -1003,14 +1003,14 @@ namespace OBFCMReporter
         }
 
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void tsmShowForm_Click(object sender, EventArgs e)
         {
             WindowState = FormWindowState.Normal;
             this.Visible = true;
             this.ShowInTaskbar = true;
         }
 
-        private void toolStripStatusLabel1_DoubleClick(object sender, EventArgs e)
+        private void tssCompanyLogo_DoubleClick(object sender, EventArgs e)
         {
             
         }
@@ -1061,7 +1061,7 @@ namespace OBFCMReporter
         #endregion
 
 
-        private void readFileToolStripMenuItem_Click(object sender, EventArgs e)
+        private void tsmReadData_Click(object sender, EventArgs e)
         {
 
             try
