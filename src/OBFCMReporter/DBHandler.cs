@@ -238,8 +238,6 @@ namespace OBFCMReporter
 
 		public ulong AddOBFCMReportData(OBDCom.OBFCMEventArgs oBFCMEventArgs)
 		{
-			// The min value is tracked but only max feeds the new Id.
-			ulong min = UInt64.MaxValue;
 			ulong max = 0;
 
 			try
@@ -249,7 +247,6 @@ namespace OBFCMReporter
 				foreach (DataRow report in Reports.Rows)
 				{
 					ulong ReportId = report.Field<ulong>(StringTable.Get(370));
-					min = Math.Min(min, ReportId);
 					max = Math.Max(max, ReportId);
 				}
 
