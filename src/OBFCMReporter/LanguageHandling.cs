@@ -111,11 +111,11 @@ namespace OBFCMReporter
 
           // Only string elements that carry a Text attribute are read. Entries without Text are
           // ignored, not treated as empty.
-          XmlNodeList questions = document.SelectNodes("/Localization/string[@Text]");
+          XmlNodeList entries = document.SelectNodes("/Localization/string[@Text]");
           _localizations.Add(pLang, new Dictionary<string, string>());
 
-          if (questions.Count > 0) {
-            foreach (XmlNode node in questions) {
+          if (entries.Count > 0) {
+            foreach (XmlNode node in entries) {
               // An entry without a name attribute throws NullReferenceException here rather than a
               // MalformedLanguageFileException.
               if (_localizations[pLang].ContainsKey(node.Attributes["name"].Value))

@@ -142,15 +142,13 @@ namespace OBFCMReporter
 
             // ToolStrip is tested before Control because ToolStrip derives from Control. Its items
             // live in Items, not in Controls.
-            if (component is ToolStrip ctrl)
+            if (component is ToolStrip toolStrip)
             {
-                var toolStripItemCollection = ctrl.Items;
-                controls = toolStripItemCollection.Cast<System.ComponentModel.Component>();
+                controls = toolStrip.Items.Cast<System.ComponentModel.Component>();
             }
-            else if (component is Control ctrl1)
+            else if (component is Control control)
             {
-                var controlControlCollection = ctrl1.Controls;
-                controls = controlControlCollection.Cast<System.ComponentModel.Component>();
+                controls = control.Controls.Cast<System.ComponentModel.Component>();
             }
             else
             {

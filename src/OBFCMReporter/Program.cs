@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using OBFCMReporter;
 
 namespace OBFCMReporter {
     internal static class Program
