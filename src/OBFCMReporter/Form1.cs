@@ -841,12 +841,13 @@ namespace OBFCMReporter
                 {
                     string line = l.Replace("\"", "");
                     line = line.TrimEnd(new char[] { ',' });
+                    int colon = line.IndexOf(':');
                     // A line without a colon, such as a brace, holds no key.
-                    if (line.IndexOf(':') < 0)
+                    if (colon < 0)
                     {
                         continue;
                     }
-                    string key = line.Substring(0, line.IndexOf(':'));
+                    string key = line.Substring(0, colon);
 
                     switch (key)
                     {
@@ -861,7 +862,7 @@ namespace OBFCMReporter
                         case "MegaHertz":
                         case "SerialNumber":
                         case "Compression":
-                            m_dbHandler.setSetting(key, line.Substring(line.IndexOf(":") + 1));
+                            m_dbHandler.setSetting(key, line.Substring(colon + 1));
                             break;
                         default:
                             break;
